@@ -140,8 +140,8 @@ public class CasualGroup : MonoBehaviour {
     void OnButtonClicked(Dialog.ResultState result)
     {
         SoundManager.Instance.PlaySound(SoundManager.Instance.soundClick);
-        // neutral is taken as the result of the "Lets Go!" button, which opens the shop.
-        if (result == Dialog.ResultState.neutral)
+        // positive is the result of the "Lets Go!" button, which opens the shop.
+        if (result == Dialog.ResultState.positive)
         {
             manager.changeScreen(ScreenManager.ScreenType.Shop);
         }

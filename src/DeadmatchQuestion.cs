@@ -45,7 +45,7 @@ public class DeadmatchQuestion : MonoBehaviour {
 	public void InitQuestion(ImageQuestion q) {
 
 		// Any other question type leaves the previous sprite in place.
-		if (q.type == QuestionType.Players) {
+		if (q.type == QuestionType.Player) {
 
 			sprImage.SetSprite(playersColl, q.spriteName); 
 

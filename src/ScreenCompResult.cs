@@ -61,7 +61,7 @@ public class ScreenCompResult : BaseScreen
     {
         if (!achUnlockDialog.gameObject.activeSelf)
         {
-            topBar.Hide();
+            topBar.Hide(false);
             manager.changeScreen(ScreenManager.ScreenType.Lobby);
         }
     }
