@@ -14,27 +14,48 @@ using Object = UnityEngine.Object;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    private readonly string prefs = Path.GetTempFileName();
+    private string prefs;
     protected Host game;
 
     /// <summary>Starts the game on the given saved "key=value" lines.</summary>
     protected string Start(params string[] saved)
     {
-        File.WriteAllLines(prefs, saved);
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        Saved(saved);
         game = new Host();
         return game.Opening;
+    }
+
+    /// <summary>Quits and starts again on what the game saved.</summary>
+    protected string Restart()
+    {
+        game.Dispose();
+        game = new Host();
+        return game.Opening;
+    }
+
+    /// <summary>Saved data in a new file, which the game reads from then on.</summary>
+    protected void Saved(params string[] saved)
+    {
+        DeletePrefs();
+        prefs = Path.GetTempFileName();
+        File.WriteAllLines(prefs, saved);
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
     }
 
     /// <summary>Taps each line and returns what the last one showed.</summary>
     protected string Tap(params string[] lines)
     {
-        return lines.Select(game.Do).Last();
+        string shown = null;
+        foreach (string line in lines)
+        {
+            shown = game.Do(line);
+        }
+        return shown;
     }
 
     protected static T Find<T>() where T : Object
     {
-        return (T)Object.FindObjectsOfType(typeof(T)).Single();
+        return FindAll<T>().Single();
     }
 
     protected static WeaponList Weapons
@@ -42,18 +63,22 @@ public abstract class GameTest : IDisposable
         get { return Find<ScreenManager>().weaponData; }
     }
 
-    /// <summary>The shown text of the object of that name under a script.</summary>
+    protected static T[] FindAll<T>() where T : Object
+    {
+        return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+    }
+
+    /// <summary>The object of that name among a script's children.</summary>
+    protected static GameObject Child(Component under, string name)
+    {
+        return Enumerable.Range(0, under.transform.childCount).Select(i => under.transform.GetChild(i).gameObject).Single(c => c.name == name);
+    }
+
+    /// <summary>The text of the child of that name, or null while it is hidden.</summary>
     protected static string Text(Component under, string name)
     {
-        for (int i = 0; i < under.transform.childCount; i++)
-        {
-            Transform child = under.transform.GetChild(i);
-            if (child.name == name && child.gameObject.activeInHierarchy)
-            {
-                return child.GetComponent<TMPro.TextMeshProUGUI>().text;
-            }
-        }
-        return null;
+        GameObject child = Child(under, name);
+        return child.activeInHierarchy ? child.GetComponent<TMPro.TextMeshProUGUI>().text : null;
     }
 
     /// <summary>The index of the shown answer button that holds the name.</summary>
@@ -66,6 +91,14 @@ public abstract class GameTest : IDisposable
     {
         game?.Dispose();
         UnityPurchasing.paysPurchases = false;
-        File.Delete(prefs);
+        DeletePrefs();
+    }
+
+    private void DeletePrefs()
+    {
+        if (prefs != null)
+        {
+            File.Delete(prefs);
+        }
     }
 }
