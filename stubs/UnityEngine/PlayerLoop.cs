@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static int frameCount;
 
         /// <summary>Advances one frame of Time.deltaTime.</summary>
-        public static void Frame()
+        private static void Frame()
         {
             frameCount++;
             Time.time += Time.deltaTime;

@@ -19,16 +19,6 @@ namespace UnityEngine
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
-        }
-
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0);
@@ -144,7 +134,7 @@ namespace UnityEngine
             return System.Math.Max(a, b);
         }
 
-        public static float Clamp01(float f)
+        internal static float Clamp01(float f)
         {
             return f < 0 ? 0 : f > 1 ? 1 : f;
         }
