@@ -13,8 +13,10 @@ namespace SmartLocalization
 
         public delegate void ChangeLanguageEventHandler(LanguageManager languageManager);
 
-        /// <summary>Raised when the language changes; the game ships one language.</summary>
+        /// <summary>Raised when the language changes; the game ships one language, so it never is.</summary>
+#pragma warning disable CS0067
         public event ChangeLanguageEventHandler OnChangeLanguage;
+#pragma warning restore CS0067
 
         private LanguageManager()
         {
