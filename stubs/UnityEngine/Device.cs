@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
 
         /// <summary>The fixed step of the simulated player loop.</summary>
         public static float deltaTime

@@ -22,7 +22,7 @@ namespace UnityEngine
         /// <summary>Destroys a game object with its children; their scripts get OnDestroy.</summary>
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            GameObject go = (GameObject)obj;
             foreach (Transform child in go.transform.children.ToArray())
             {
                 Destroy(child.gameObject);
@@ -110,7 +110,7 @@ namespace UnityEngine
             return components.OfType<T>().ToArray();
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return components.FirstOrDefault(type.IsInstanceOfType);
         }

@@ -28,11 +28,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public struct Vector3
@@ -150,7 +145,7 @@ namespace UnityEngine
             return max <= min ? min : source.Next(min, max);
         }
 
-        public static float Range(float min, float max)
+        internal static float Range(float min, float max)
         {
             return min + (float)source.NextDouble() * (max - min);
         }
