@@ -11,11 +11,18 @@ public class ScreenAchievements : BaseScreen
 	[SerializeField]
 	private AnimationController anim;
 
+	private ScreenManager.ScreenType backScreen;
+
 	protected override void BeforeAnimationShow()
 	{
 		GAnalytics.Instance.TrackScreen("Achievements");
 		topBar.Show(false, 0, true, true);
 		anim.BeforeShow();
+		// Back returns to the screen that opened this one, not to the shop opened from here.
+		if (manager.prevScreen != ScreenManager.ScreenType.Shop)
+		{
+			backScreen = manager.prevScreen;
+		}
 		foreach (AchievementItem item in items)
 		{
 			item.Init(manager.weaponData.groups);
@@ -38,6 +45,6 @@ public class ScreenAchievements : BaseScreen
 
 	public override void OnBackPressed()
 	{
-		manager.changeScreen(manager.prevScreen);
+		manager.changeScreen(backScreen);
 	}
 }

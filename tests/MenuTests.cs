@@ -85,7 +85,7 @@ public class MenuTests : GameTest
         Assert.Equal("100", Text(Row("Arms100"), "textReward"));
 
         Assert.Contains("== MainMenu", Tap("back"));
-        Assert.Contains("== Difficulty", Tap("ScreenMainMenu.OnCasualButtonClicked", "ScreenDifficulty.OnAchievementsPressed", "back"));
+        Assert.Contains("== Difficulty", Tap("ScreenMainMenu.OnCasualButtonClicked", "ScreenDifficulty.OnAchievementsPressed", "ScreenManager.OnShopButtonClicked", "back", "back"));
     }
 
     [Fact]
