@@ -118,7 +118,7 @@ namespace DG.Tweening
             return Play(duration, () =>
             {
                 float from = getter();
-                return t => setter(t >= 1 ? end : from + (end - from) * t);
+                return t => setter(t == 1 ? end : from + (end - from) * t);
             });
         }
 
@@ -127,7 +127,7 @@ namespace DG.Tweening
             return Play(duration, () =>
             {
                 Vector3 from = getter();
-                return t => setter(t >= 1 ? end : from + (end - from) * t);
+                return t => setter(t == 1 ? end : from + (end - from) * t);
             });
         }
 
@@ -137,7 +137,7 @@ namespace DG.Tweening
             return Play(duration, () =>
             {
                 Vector3 from = getter();
-                return t => setter(t >= 1 ? from : from + offset(t) * (1 - t));
+                return t => setter(t == 1 ? from : from + offset(t) * (1 - t));
             });
         }
 

@@ -78,7 +78,7 @@ public abstract class GameTest : IDisposable
     protected static string Text(Component under, string name)
     {
         GameObject child = Child(under, name);
-        return child.activeInHierarchy ? child.GetComponent<TMPro.TextMeshProUGUI>().text : null;
+        return child.activeInHierarchy ? child.transform.GetComponent<TMPro.TextMeshProUGUI>().text : null;
     }
 
     /// <summary>The index of the shown answer button that holds the name.</summary>

@@ -100,7 +100,7 @@ namespace UnityEngine
             components.Add(component);
         }
 
-        public T GetComponent<T>()
+        internal T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
         }
@@ -290,7 +290,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public readonly Type type;
+        internal readonly Type type;
 
         public RequireComponent(Type type)
         {

@@ -72,7 +72,7 @@ namespace UnityEngine
     /// <summary>A rotation kept as its Euler angles, which is all the scripts set and tween.</summary>
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
+        internal Vector3 eulerAngles;
 
         public static Quaternion Euler(float x, float y, float z)
         {
