@@ -142,7 +142,8 @@ public sealed class Host : IDisposable
         }
         else if (sprite?.CurrentSprite != null)
         {
-            output.WriteLine(t.name + ": [" + (sprite.Collection == null ? "" : sprite.Collection.name + "/") + sprite.CurrentSprite + "]");
+            // A faded picture is one beside the one in front (the deadmatch carousel).
+            output.WriteLine(t.name + ": [" + (sprite.Collection == null ? "" : sprite.Collection.name + "/") + sprite.CurrentSprite + "]" + (sprite.color.a < 1 ? " (faded)" : ""));
         }
         for (int i = 0; i < t.childCount; i++)
         {
