@@ -100,7 +100,7 @@ public class AchievementItem : MonoBehaviour {
         if ((int)AchType <= 16)
         {
             int rank = (int)AchType + 2;
-            textDesc.text = "Reach rank " + SmartLocalization.LanguageManager.Instance.GetTextValue("Rank." + rank );
+            textDescCompleted.text = "Reach rank " + SmartLocalization.LanguageManager.Instance.GetTextValue("Rank." + rank );
         }
         else
         {
@@ -126,7 +126,7 @@ public class AchievementItem : MonoBehaviour {
             }
 
             string groupKey = "Group." + group;
-            textDesc.text = "Complete " + levelsAmount + " " + SmartLocalization.LanguageManager.Instance.GetTextValue(groupKey);
+            textDescCompleted.text = "Complete " + levelsAmount + " " + SmartLocalization.LanguageManager.Instance.GetTextValue(groupKey);
         }
     }
 

@@ -70,7 +70,7 @@ public class MenuTests : GameTest
     [Fact]
     public void AchievementsShowEveryRowsProgressOrCompletionAndBackReturns()
     {
-        Start("xp=300", "casualUnlocked1=1", "casualLevel1=3", "achievementRankSilver2=1");
+        Start("xp=300", "casualUnlocked1=1", "casualLevel1=3", "achievementRankSilver2=1", "achievementArms25=1");
         Tap("ScreenMainMenu.OnAchievementsButtonClicked");
         AchievementItem[] rows = FindAll<AchievementItem>();
         Assert.Equal(45, rows.Length);
@@ -78,6 +78,8 @@ public class MenuTests : GameTest
 
         Assert.True(Child(Row("RankSilver2"), "textCompleted").activeSelf);
         Assert.Null(Text(Row("RankSilver2"), "textProgress"));
+        Assert.Equal("Reach rank Silver II", Text(Row("RankSilver2"), "textDescCompleted"));
+        Assert.Equal("Complete 25% of the levels in Arms", Text(Row("Arms25"), "textDescCompleted"));
         Assert.Equal("50%", Text(Row("RankSilver3"), "textProgress"));
         Assert.Equal("Reach rank Silver III", Text(Row("RankSilver3"), "textDesc"));
         Assert.Equal("75%", Text(Row("Arms100"), "textProgress"));
