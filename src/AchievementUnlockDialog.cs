@@ -121,9 +121,8 @@ public class AchievementUnlockDialog : MonoBehaviour {
         goReward.DOAnchorPos(new Vector2(goReward.anchoredPosition.x, 1050), 0.3f).SetEase(Ease.InBack).SetDelay(0.1f);
         goAchievement.DOAnchorPos(new Vector2(0, -300), 0.4f).SetEase(Ease.InBack).SetDelay(0.4f);
         
-        // The fade target 0.8 matches the show value, so this only waits about 0.9 s for the other
-        // tweens.
-        yield return imgBg.DOFade(0.8f, 0.3f).SetDelay(0.6f).WaitForCompletion();
+        // The background fades out last, so this waits about 0.9 s for the other tweens.
+        yield return imgBg.DOFade(0f, 0.3f).SetDelay(0.6f).WaitForCompletion();
         // Counts the top bar up from the balance before the reward to the current one.
         topBar.AnimateMoney(DataController.PlayerData.Money - reward);
         gameObject.SetActive(false);

@@ -129,9 +129,13 @@ public class ScreenCompGame : BaseScreen
 
     public override void OnBackPressed()
     {
-        GAnalytics.Instance.TrackCompetitive("Break", targetScore.ToString(), score);
+        // Back counts only while the clock runs, so a round that is already ending isn't ended twice.
+        if (bUpdate)
+        {
+            GAnalytics.Instance.TrackCompetitive("Break", targetScore.ToString(), score);
 
-        CompleteAndChangeScreen();
+            CompleteAndChangeScreen();
+        }
     }
 
     IEnumerator SetQuestionAnimOut()
@@ -207,19 +211,19 @@ public class ScreenCompGame : BaseScreen
         correctAnswerIndex = UnityEngine.Random.Range(0, 4);
 
         int[] randomIndexes = new int[3];
-        // The int upper bound is exclusive, so the last alternative is never chosen. The weapon
-        // needs at least four alternatives, or the do/while loops below can never find three
-        // distinct values.
-        randomIndexes[0] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count - 1);
+        // The int upper bound is exclusive, so the bound Count lets every alternative be chosen. The
+        // weapon needs at least three alternatives, or the do/while loops below can never find
+        // three distinct values.
+        randomIndexes[0] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count);
 
         do
         {
-            randomIndexes[1] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count - 1);
+            randomIndexes[1] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count);
         } while (randomIndexes[1] == randomIndexes[0]);
 
         do
         {
-            randomIndexes[2] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count - 1);
+            randomIndexes[2] = UnityEngine.Random.Range(0, weapons[currentIndex].alternatives.Count);
         } while (randomIndexes[2] == randomIndexes[0] || randomIndexes[2] == randomIndexes[1]);
 
         int targetIndex = 0;
@@ -260,9 +264,6 @@ public class ScreenCompGame : BaseScreen
                 }
 
                 score += calcScore;
-                // The per-question timer is reset only on a correct answer, so time spent on a
-                // wrong answer carries into the next question's score.
-                actTimePerQuestion = 0;
                 textScore.text = score.ToString() + "/" + targetScore;
                 textScore.rectTransform.DOPunchScale(Vector3.one * 0.5f, 0.2f, 0, 1f);
                 numCorrect++;
@@ -273,6 +274,9 @@ public class ScreenCompGame : BaseScreen
                 numFalse++;
             }
 
+            // The per-question timer is reset on every answer, so time spent on a wrong answer
+            // doesn't carry into the next question's score.
+            actTimePerQuestion = 0;
             // A wrong answer also advances, so each question gets exactly one attempt.
             NextQuestion();
         }

@@ -39,14 +39,14 @@ public class StateGameCasual : MonoBehaviour {
 		}
 		Hints.SetActive (true);
 		anim.BeforeShow();
-		yield return anim.Show();
+		yield return new WaitForSeconds(anim.Show());
 	}
 
 	public IEnumerator Hide(bool bLettersName = false)
 	{
-		// Waits on the animation's value before tweening tiles, so tiles move after the panel
+		// Waits for the animation's duration before tweening tiles, so tiles move after the panel
 		// hides.
-		yield return anim.Hide();
+		yield return new WaitForSeconds(anim.Hide());
 		anim.AfterHide();
 		// Name tiles are faded and emptied only on a full exit, so a win keeps them on screen.
 		if (bLettersName) {

@@ -11,10 +11,13 @@ public class TopBarController : MonoBehaviour {
     [SerializeField] private GameObject goBackBtn = null;
     
     /// <summary>
-    /// The slide-in from y 305 to y 83 plays only when the bar is inactive. Later calls just
-    /// refresh the buttons, the footer and the money text.
+    /// The slide-in from y 305 to y 83 plays only when the bar is inactive or sliding out. Later
+    /// calls just refresh the buttons, the footer and the money text.
     /// </summary>
     public void Show(bool showFooter, float footerHeight = 0, bool showShopButton = true, bool showbackButton = true) {
+        // A slide still running completes first, so a pending slide-out deactivates the bar before
+        // the check below and can't hide it after this show.
+        GetComponent<RectTransform>().DOKill(true);
         if (!gameObject.activeSelf) {
             gameObject.SetActive(true);
             GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 305);

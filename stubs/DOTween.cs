@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal float elapsed;
         internal Ease ease = Ease.OutQuad;
         internal object id;
+        internal object target;
         internal Action onComplete;
         internal bool active = true;
         internal Func<Action<float>> begin;
@@ -89,7 +90,7 @@ namespace DG.Tweening
 
         public static Tween To(Func<int> getter, Action<int> setter, int endValue, float duration)
         {
-            return Play(duration, () =>
+            return Play(null, duration, () =>
             {
                 int from = getter();
                 return t => setter((int)Math.Round(from + (endValue - from) * (double)t));
@@ -99,32 +100,42 @@ namespace DG.Tweening
         /// <summary>Stops the tweens with that id where they are, without OnComplete.</summary>
         public static void Kill(object id)
         {
-            foreach (Tween t in running.FindAll(t => Equals(t.id, id)))
+            Kill(t => Equals(t.id, id), false);
+        }
+
+        /// <summary>Stops the matching tweens; with complete, each first ends on its target and runs OnComplete.</summary>
+        internal static void Kill(Predicate<Tween> match, bool complete)
+        {
+            foreach (Tween t in running.FindAll(match))
             {
+                if (complete && t.active)
+                {
+                    t.Advance(t.delay + t.duration);
+                }
                 t.active = false;
                 running.Remove(t);
             }
         }
 
-        internal static Tween Play(float duration, Func<Action<float>> begin)
+        internal static Tween Play(object target, float duration, Func<Action<float>> begin)
         {
-            Tween t = new Tween { duration = duration, begin = begin };
+            Tween t = new Tween { target = target, duration = duration, begin = begin };
             running.Add(t);
             return t;
         }
 
-        internal static Tween Lerp(float duration, Func<float> getter, Action<float> setter, float end)
+        internal static Tween Lerp(object target, float duration, Func<float> getter, Action<float> setter, float end)
         {
-            return Play(duration, () =>
+            return Play(target, duration, () =>
             {
                 float from = getter();
                 return t => setter(t == 1 ? end : from + (end - from) * t);
             });
         }
 
-        internal static Tween Lerp(float duration, Func<Vector3> getter, Action<Vector3> setter, Vector3 end)
+        internal static Tween Lerp(object target, float duration, Func<Vector3> getter, Action<Vector3> setter, Vector3 end)
         {
-            return Play(duration, () =>
+            return Play(target, duration, () =>
             {
                 Vector3 from = getter();
                 return t => setter(t == 1 ? end : from + (end - from) * t);
@@ -132,9 +143,9 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves about a start value, dying down, and ends on it.</summary>
-        internal static Tween Wobble(float duration, Func<Vector3> getter, Action<Vector3> setter, Func<float, Vector3> offset)
+        internal static Tween Wobble(object target, float duration, Func<Vector3> getter, Action<Vector3> setter, Func<float, Vector3> offset)
         {
-            return Play(duration, () =>
+            return Play(target, duration, () =>
             {
                 Vector3 from = getter();
                 return t => setter(t == 1 ? from : from + offset(t) * (1 - t));
@@ -187,25 +198,31 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Stops the tweens that move the target; with complete, each ends first.</summary>
+        public static void DOKill(this Component target, bool complete = false)
+        {
+            DOTween.Kill(t => t.target == target, complete);
+        }
+
         public static Tween DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue);
+            return DOTween.Lerp(target, duration, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue);
         }
 
         public static Tween DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);
+            return DOTween.Lerp(target, duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);
         }
 
         public static Tween DOShakeAnchorPos(this RectTransform target, float duration, float strength, int vibrato = 10, float randomness = 90, bool snapping = false)
         {
-            return DOTween.Wobble(duration, () => target.anchoredPosition, v => target.anchoredPosition = v,
+            return DOTween.Wobble(target, duration, () => target.anchoredPosition, v => target.anchoredPosition = v,
                 t => new Vector3(UnityEngine.Random.Range(-strength, strength), UnityEngine.Random.Range(-strength, strength)));
         }
 
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.localScale, v => target.localScale = v, endValue);
+            return DOTween.Lerp(target, duration, () => target.localScale, v => target.localScale = v, endValue);
         }
 
         public static Tween DOScale(this Transform target, float endValue, float duration)
@@ -215,29 +232,29 @@ namespace DG.Tweening
 
         public static Tween DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
         {
-            return DOTween.Wobble(duration, () => target.localScale, v => target.localScale = v,
+            return DOTween.Wobble(target, duration, () => target.localScale, v => target.localScale = v,
                 t => punch * (float)Math.Sin(t * Math.PI * Math.Max(1, vibrato)));
         }
 
         public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue);
+            return DOTween.Lerp(target, duration, () => target.localPosition.x, x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z), endValue);
         }
 
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.localRotation.eulerAngles, v => target.localRotation = Quaternion.Euler(v.x, v.y, v.z), endValue);
+            return DOTween.Lerp(target, duration, () => target.localRotation.eulerAngles, v => target.localRotation = Quaternion.Euler(v.x, v.y, v.z), endValue);
         }
 
         /// <summary>Image and TextMeshProUGUI fade their colour's alpha.</summary>
         public static Tween DOFade(this Graphic target, float endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue);
+            return DOTween.Lerp(target, duration, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue);
         }
 
         public static Tween DOFade(this tk2dBaseSprite target, float endValue, float duration)
         {
-            return DOTween.Lerp(duration, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue);
+            return DOTween.Lerp(target, duration, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 using PlayerData = DataController.PlayerData;
 
@@ -45,13 +46,26 @@ public class CasualTests : GameTest
         Assert.Equal(2, PlayerData.CurrentCasualLevel(1));
         Assert.Contains("textCollection: The Harbor Collection", shown);
         Assert.Contains("textDesc: Complete 25% of the levels in Arms", shown);
-        Assert.DoesNotContain("-- AchievementUnlock", Tap("click"));
+        Assert.DoesNotContain("-- AchievementUnlock", Tap("wait 0.5", "click"));
         Assert.Contains("[url] https://example.com/market/skin41", Tap("ScreenGame.OnCheckMarketClicked"));
 
         shown = Tap("ScreenGame.OnNextLevelClicked");
         shown = Spell(shown, Answer(shown));
         Assert.Contains("textCollection: Not part of any collection", shown);
         Assert.Contains("coins 75", shown);
+    }
+
+    [Fact]
+    public void LeavingALevelMovesTheTilesOnlyOnceThePanelHasHidden()
+    {
+        Start();
+        Play(0);
+        RectTransform tile = (RectTransform)Child(Find<StateGameCasual>(), "lettersGuess").transform.GetChild(0);
+        float y = tile.anchoredPosition.y;
+        Input.PressForOneFrame(KeyCode.Escape);
+        PlayerLoop.Run(0.25f);
+        Assert.Equal(y, tile.anchoredPosition.y);
+        Assert.Contains("== Difficulty", Tap("wait 0"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 using PlayerData = DataController.PlayerData;
 
@@ -47,13 +48,26 @@ public class CompetitiveTests : GameTest
     {
         Start("compUnlocked=1");
         string shown = Tap("ScreenMainMenu.OnCompetitiveButtonClicked", "ScreenLobby.OnPlayPressed");
+        shown = Tap("wait 3", "ScreenCompGame.OnAnswerClicked " + (Answer(shown, Skin(shown)) + 1) % 4);
+        Assert.Contains("textScore: 0/300", shown);
         shown = Tap("ScreenCompGame.OnAnswerClicked " + Answer(shown, Skin(shown)));
         int score = int.Parse(Regex.Match(shown, @"textScore: (\d+)/300").Groups[1].Value);
         Assert.InRange(score, 61, 99);
-        Assert.Contains("textRound: 2/5", shown);
+        Assert.Contains("textRound: 3/5", shown);
 
         shown = Tap("wait 10", "ScreenCompGame.OnAnswerClicked " + Answer(shown, Skin(shown)));
         Assert.Contains("textScore: " + (score + 60) + "/300", shown);
+    }
+
+    [Fact]
+    public void AQuestionWithOnlyThreeWrongNamesShowsThemAll()
+    {
+        Start("compUnlocked=1");
+        Weapons.groups.SelectMany(g => g.weapons).ToList().ForEach(w => w.alternatives.RemoveAt(0));
+        string shown = null;
+        Assert.True(Task.Run(() => shown = Tap("ScreenMainMenu.OnCompetitiveButtonClicked", "ScreenLobby.OnPlayPressed")).Wait(10000));
+        Weapon asked = Weapons.groups.SelectMany(g => g.weapons).First(w => w.nameSkin == Skin(shown));
+        Assert.All(asked.alternatives, name => Assert.Contains(": " + name + "\n", shown));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using PlayerData = DataController.PlayerData;
 
@@ -59,5 +60,18 @@ public class RuleTests : GameTest
         Assert.Equal(10, picked.Distinct().Count());
         Assert.All(picked, w => Assert.InRange(w.difficulty, 3, 5));
         Assert.Equal(Weapons.deadmatch.Count, Weapons.GetDeadmatchQuestions().Distinct().Count());
+    }
+
+    [Fact]
+    public void TheTopBarShownAgainWhileSlidingOutStaysShown()
+    {
+        Start();
+        TopBarController bar = Find<TopBarController>();
+        bar.Hide(false);
+        PlayerLoop.Run(0.1f);
+        bar.Show(false);
+        PlayerLoop.Run(1f);
+        Assert.True(bar.gameObject.activeSelf);
+        Assert.Equal(83f, bar.GetComponent<RectTransform>().anchoredPosition.y, 0.01f);
     }
 }
