@@ -60,12 +60,13 @@ public class CompetitiveTests : GameTest
     }
 
     [Fact]
-    public void AQuestionWithOnlyThreeWrongNamesShowsThemAll()
+    public async Task AQuestionWithOnlyThreeWrongNamesShowsThemAll()
     {
         Start("compUnlocked=1");
         Weapons.groups.SelectMany(g => g.weapons).ToList().ForEach(w => w.alternatives.RemoveAt(0));
         string shown = null;
-        Assert.True(Task.Run(() => shown = Tap("ScreenMainMenu.OnCompetitiveButtonClicked", "ScreenLobby.OnPlayPressed")).Wait(10000));
+        Task play = Task.Run(() => shown = Tap("ScreenMainMenu.OnCompetitiveButtonClicked", "ScreenLobby.OnPlayPressed"));
+        Assert.Same(play, await Task.WhenAny(play, Task.Delay(10000)));
         Weapon asked = Weapons.groups.SelectMany(g => g.weapons).First(w => w.nameSkin == Skin(shown));
         Assert.All(asked.alternatives, name => Assert.Contains(": " + name + "\n", shown));
     }
