@@ -107,9 +107,9 @@ public class AchievementItem : MonoBehaviour {
             // Group achievements: Arms50 = 22 gives group (22 - 17) / 4 = 1 and step 5 - 4 = 1,
             // i.e. 50% of "Group.1".
             int group = ((int)AchType - 17) / 4;
-            int id = ((int)AchType - 17 - (group * 4)) % 4;
+            int step = ((int)AchType - 17 - (group * 4)) % 4;
             string levelsAmount = string.Empty;
-            switch (id)
+            switch (step)
             {
                 case 0:
                     levelsAmount = "25% of the levels in";
@@ -150,9 +150,9 @@ public class AchievementItem : MonoBehaviour {
         {
             string levelsAmount = string.Empty;
             int group = ((int)AchType - 17) / 4;
-            int id = ((int)AchType - 17 - (group * 4)) % 4;
+            int step = ((int)AchType - 17 - (group * 4)) % 4;
             float proc = 0.0f;
-            switch (id)
+            switch (step)
             {
                 case 0:
                     levelsAmount = "25% of the levels in";

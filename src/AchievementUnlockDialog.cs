@@ -66,9 +66,9 @@ public class AchievementUnlockDialog : MonoBehaviour {
         else
         {
             int group = ((int)ach.type - 17) / 4;
-            int id = ((int)ach.type - 17 - (group * 4)) % 4;
+            int step = ((int)ach.type - 17 - (group * 4)) % 4;
             string levelsAmount = string.Empty;
-            switch (id)
+            switch (step)
             {
                 case 0:
                     levelsAmount = "25% of the levels in";

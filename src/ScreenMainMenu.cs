@@ -197,18 +197,18 @@ public class ScreenMainMenu : BaseScreen
 			int secsLeft = 15*60-(int)videoSeconds;
 			int mins = secsLeft / 60;
 			int secs = secsLeft % 60;
-			string push = string.Empty;
+			string countdown = string.Empty;
 			if (mins < 10) {
-				push += "0" + mins + ":";
+				countdown += "0" + mins + ":";
 			} else {
-				push += mins + ":";
+				countdown += mins + ":";
 			}
 			if (secs < 10) {
-				push += "0" + secs;
+				countdown += "0" + secs;
 			} else {
-				push += secs;
+				countdown += secs;
 			}
-			textVideo.text = push;
+			textVideo.text = countdown;
 		}
 	}
 }
