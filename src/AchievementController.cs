@@ -7,7 +7,7 @@ using PlayerData = DataController.PlayerData;
 public static class AchievementController
 {
 	/// <summary>
-	/// Group achievements step 25/50/75/100% of the group's levels done; AchName 17 + 4 * group + step.
+	/// Group achievements step 25/50/75/100% of the group's levels done; AchName Reserve25 + 4 * group + step.
 	/// </summary>
 	public static Achievement CheckGroup(int group, int weaponCount)
 	{
@@ -16,7 +16,7 @@ public static class AchievementController
 		{
 			if (levelsDone * 4 >= weaponCount * (step + 1))
 			{
-				Achievement ach = Complete((AchievementItem.AchName)(17 + group * 4 + step));
+				Achievement ach = Complete((AchievementItem.AchName)((int)AchievementItem.AchName.Reserve25 + group * 4 + step));
 				if (ach != null)
 				{
 					return ach;
@@ -31,7 +31,7 @@ public static class AchievementController
 	/// </summary>
 	public static Achievement CheckRank(int rank)
 	{
-		for (int v = 0; v <= 16 && v + 1 <= rank; v++)
+		for (int v = 0; v <= (int)AchievementItem.AchName.RankGlobalElite && v + 1 <= rank; v++)
 		{
 			Achievement ach = Complete((AchievementItem.AchName)v);
 			if (ach != null)

@@ -97,7 +97,7 @@ public class AchievementItem : MonoBehaviour {
     {        
         imgBg.color = new Color(94.0f / 255, 135.0f / 255, 96.0f / 255);
         // Rank achievements have text key "Rank." + (value + 2), e.g. RankGN1 = 5 reads "Rank.7".
-        if ((int)AchType <= 16)
+        if (AchType <= AchName.RankGlobalElite)
         {
             int rank = (int)AchType + 2;
             textDescCompleted.text = "Reach rank " + SmartLocalization.LanguageManager.Instance.GetTextValue("Rank." + rank );
@@ -106,8 +106,8 @@ public class AchievementItem : MonoBehaviour {
         {
             // Group achievements: Arms50 = 22 gives group (22 - 17) / 4 = 1 and step 5 - 4 = 1,
             // i.e. 50% of "Group.1".
-            int group = ((int)AchType - 17) / 4;
-            int step = ((int)AchType - 17 - (group * 4)) % 4;
+            int group = ((int)AchType - (int)AchName.Reserve25) / 4;
+            int step = ((int)AchType - (int)AchName.Reserve25 - (group * 4)) % 4;
             string levelsAmount = string.Empty;
             switch (step)
             {
@@ -136,7 +136,7 @@ public class AchievementItem : MonoBehaviour {
         imgBg.color = new Color(32.0f / 255, 36.0f / 255, 43.0f / 255);
         textReward.text = achievement.reward.ToString();
         float progress = 0;
-        if ((int)AchType <= 16)
+        if (AchType <= AchName.RankGlobalElite)
         {
             int rank = (int)AchType + 2;
             string rankKey = "Rank." + rank;
@@ -149,8 +149,8 @@ public class AchievementItem : MonoBehaviour {
         else
         {
             string levelsAmount = string.Empty;
-            int group = ((int)AchType - 17) / 4;
-            int step = ((int)AchType - 17 - (group * 4)) % 4;
+            int group = ((int)AchType - (int)AchName.Reserve25) / 4;
+            int step = ((int)AchType - (int)AchName.Reserve25 - (group * 4)) % 4;
             float proc = 0.0f;
             switch (step)
             {

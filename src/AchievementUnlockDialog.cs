@@ -49,7 +49,7 @@ public class AchievementUnlockDialog : MonoBehaviour {
         // twice for one achievement pays twice.
         DataController.PlayerData.AddMoney(ach.reward);
         textReward.text = ach.reward.ToString();
-        if ((int)ach.type <= 16)
+        if (ach.type <= AchievementItem.AchName.RankGlobalElite)
         {
             // sprAchievements is indexed by rank value 0-16 and sprProgressIcons by group, so both
             // arrays must follow the enum order.
@@ -65,8 +65,8 @@ public class AchievementUnlockDialog : MonoBehaviour {
         }
         else
         {
-            int group = ((int)ach.type - 17) / 4;
-            int step = ((int)ach.type - 17 - (group * 4)) % 4;
+            int group = ((int)ach.type - (int)AchievementItem.AchName.Reserve25) / 4;
+            int step = ((int)ach.type - (int)AchievementItem.AchName.Reserve25 - (group * 4)) % 4;
             string levelsAmount = string.Empty;
             switch (step)
             {

@@ -117,7 +117,7 @@ public static class DataController
 		/// </summary>
 		public static Achievement GetAchievement(AchievementItem.AchName type)
 		{
-			int reward = (int)type <= 16 ? 50 : (((int)type - 17) % 4 + 1) * 25;
+			int reward = type <= AchievementItem.AchName.RankGlobalElite ? 50 : (((int)type - (int)AchievementItem.AchName.Reserve25) % 4 + 1) * 25;
 			return new Achievement(type, reward, PlayerPrefs.GetInt(Keys.KEY_ACHIEVEMENT + type, 0) == 1);
 		}
 
