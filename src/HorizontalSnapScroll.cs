@@ -56,7 +56,7 @@ public class HorizontalSnapScroll : MonoBehaviour {
         return minItemIndex;
     }
 
-    #region BUTTON LSTENERS
+    #region BUTTON LISTENERS
     public void BeginDrag() {
         currIdx = minItemIndex;
         startDrag = Input.mousePosition.x;

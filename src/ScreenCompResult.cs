@@ -30,7 +30,7 @@ public class ScreenCompResult : BaseScreen
         {
             textHead.text = "YOU WIN";
             btnDoubleXp.gameObject.SetActive(true);
-            xpGained = (int)manager.extras.GetInt(Keys.KEY_COMP_MAXXP);
+            xpGained = manager.extras.GetInt(Keys.KEY_COMP_MAXXP);
             textXp.text = "+ " + xpGained.ToString();
         }
         else
