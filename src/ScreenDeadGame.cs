@@ -318,9 +318,7 @@ public class ScreenDeadGame : BaseScreen
     {
         bCanClick = false;
 
-        int len = questions.Length;
-
-        for (int i = 0; i < len; i++)
+        for (int i = 0; i < questions.Length; i++)
         {
             // Every question view shifts one position along. The view that lands in the next slot
             // is loaded with the following picture from data.

@@ -40,8 +40,7 @@ public class ScreenDifficulty : BaseScreen
 
     protected override IEnumerator AnimationHide()
     {
-        float wait = ac.Hide();
-        yield return new WaitForSeconds(wait);
+        yield return new WaitForSeconds(ac.Hide());
     }
 
     protected override void AfterAnimationHide()

@@ -62,8 +62,7 @@ public class ScreenMainMenu : BaseScreen
 	protected override IEnumerator AnimationHide()
 	{
 		imgLogo.DOFade (0f, 0.2f);
-		float wait = ac.Hide();
-		yield return new WaitForSeconds(wait);
+		yield return new WaitForSeconds(ac.Hide());
 	}
 	
 	protected override void AfterAnimationHide()
